@@ -1,0 +1,9 @@
+namespace Cyrerio.Define.Helper
+{
+    /// <summary>
+    /// Fonts for text elements, registered by BootStrapper.
+    /// </summary>
+    public interface IFontHelper
+    {
+    }
+}

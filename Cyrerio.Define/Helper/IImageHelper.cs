@@ -1,0 +1,9 @@
+namespace Cyrerio.Define.Helper
+{
+    /// <summary>
+    /// Bitmap conversions, registered by BootStrapper.
+    /// </summary>
+    public interface IImageHelper
+    {
+    }
+}

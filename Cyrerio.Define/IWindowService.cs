@@ -1,0 +1,9 @@
+namespace Cyrerio.Define
+{
+    /// <summary>
+    /// Windows the program opens, registered by BootStrapper.
+    /// </summary>
+    public interface IWindowService
+    {
+    }
+}
