@@ -24,7 +24,7 @@ namespace Cyrerio.View
             // barcode gets the barcode icon, any other dimension the QR icon.
             if (IsLoaded && BarcodeContainerLayer != null && string.IsNullOrEmpty(BarcodeContainerLayer.Data))
             {
-                var barcodeImage = BarcodeContainerLayer.Dimension == Common.CommonEnum.BarcodeDimension.Horizontal
+                var barcodeImage = BarcodeContainerLayer.Dimension == Common.CommonEnum.BarcodeDimension.OneD
                     ? _barcodeIcon
                     : _qrIcon;
 

@@ -1,6 +1,5 @@
 using Cyrerio.Common;
 using Cyrerio.Common.CommonEnum;
-using Cyrerio.Common.Extension;
 using Cyrerio.Common.Layer;
 using Cyrerio.Define;
 using Cyrerio.UiModule.Extension;

@@ -1,5 +1,4 @@
 using Cyrerio.Common.CommonEnum;
-using Cyrerio.Common.Extension;
 using Cyrerio.UiModule.Interface;
 using System;
 using System.Linq;
@@ -9,17 +8,6 @@ using System.Windows.Media;
 
 namespace Cyrerio.View
 {
-    /// <summary>
-    /// Common surface the container uses to push Type, Data and MaxLength to either view.
-    /// </summary>
-    public interface IBaseBarcodeLayerView
-    {
-        BarcodeType Type { get; set; }
-        string Data { get; set; }
-
-        int MaxLength { get; set; }
-    }
-
     /// <summary>
     /// Grid whose writer turns the data into TWriterType output, such as Geometry for the 1D view.
     /// </summary>

@@ -1,5 +1,5 @@
 using Cyrerio.Common;
-using Cyrerio.View.Layer;
+using CommonEnum = Cyrerio.Common.CommonEnum;
 using System;
 
 namespace Cyrerio.View

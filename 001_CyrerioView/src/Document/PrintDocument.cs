@@ -1,0 +1,11 @@
+using Cyrerio.Define.Document;
+
+namespace Cyrerio.View.Document
+{
+    /// <summary>
+    /// Registered by BootStrapper as the program's IPrintDocument.
+    /// </summary>
+    public class PrintDocument : IPrintDocument
+    {
+    }
+}
