@@ -25,12 +25,12 @@ namespace Cyrerio.View
         }
 
         /// <summary>
-        /// Logs each nested inner exception, from the first inner one down to the innermost. The
-        /// event is not marked handled here.
+        /// Logs the exception, then each nested inner one down to the innermost. The event is not
+        /// marked handled here.
         /// </summary>
         private void OnUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            for (var innerException = e.Exception.InnerException; innerException != null; innerException = innerException.InnerException)
+            for (var innerException = e.Exception; innerException != null; innerException = innerException.InnerException)
             {
                 Singleton<LogManager>.Instance.Fatal("Unhandled Exception", innerException);
             }

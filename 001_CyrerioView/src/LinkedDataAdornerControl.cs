@@ -9,12 +9,8 @@ namespace Cyrerio.View
     // DataBinding된 요소들에 사용되는 Adorner
     public class LinkedDataAdornerControl : BaseAdornerControl
     {
-        /// <summary>
-        /// The registered name is "IsLocked", the same name the base class uses for its own
-        /// property.
-        /// </summary>
         public static DependencyProperty IsLinkedDataProperty =
-            DependencyProperty.Register("IsLocked", typeof(bool), typeof(LinkedDataAdornerControl),
+            DependencyProperty.Register("IsLinkedData", typeof(bool), typeof(LinkedDataAdornerControl),
                 new PropertyMetadata(false, OnIsLinkedDataPropertyChanged));
         public bool IsLinkedData
         {

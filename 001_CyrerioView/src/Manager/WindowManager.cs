@@ -10,10 +10,21 @@ namespace Cyrerio.View.Manager
     /// </summary>
     public class WindowManager
     {
-        /// <summary>
-        /// Stays null until SetWindow finds a match, and any action called before that throws.
-        /// </summary>
         private WeakReference<Window> _window;
+
+        /// <summary>
+        /// Takes the window that carries the view model, or else the window that CreateWindow
+        /// makes for it.
+        /// </summary>
+        public WindowManager(object windowViewModel)
+        {
+            SetWindow(windowViewModel);
+
+            if (_window is null)
+            {
+                _window = new WeakReference<Window>(CreateWindow(windowViewModel));
+            }
+        }
 
         public void DragMove()
         {
