@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using System.Windows.Input;
 using System.Windows.Media;
 
 namespace Cyrerio.View
@@ -17,7 +16,6 @@ namespace Cyrerio.View
             // from anywhere inside it.
             Background = Brushes.Transparent;
             BorderThickness = new Thickness(1);
-            Cursor = Cursors.SizeAll;
 
             DragDelta += OnDragDelta;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using System.Windows.Input;
 
 namespace Cyrerio.View
 {
@@ -24,7 +23,6 @@ namespace Cyrerio.View
 
             Width = HandleSize;
             Height = HandleSize;
-            Cursor = (vertical == VerticalAlignment.Top) == (horizontal == HorizontalAlignment.Left) ? Cursors.SizeNWSE : Cursors.SizeNESW;
 
             DragDelta += OnDragDelta;
         }
