@@ -76,10 +76,10 @@ namespace Cyrerio.View
         }
         private void OnTranslateChanging(object sender, TranslateChangingEventArgs e)
         {
-            // Moving the window right by 10 moves the crop origin left by 10 relative to the
-            // adorner, keeping the image fixed.
-            _cropArea.X -= e.DeltaX;
-            _cropArea.Y -= e.DeltaY;
+            // Moving the window right by 10 moves the crop origin right by 10 within the image, so
+            // the image, drawn at its inverse, stays fixed.
+            _cropArea.X += e.DeltaX;
+            _cropArea.Y += e.DeltaY;
 
             InvalidateVisual();
         }
