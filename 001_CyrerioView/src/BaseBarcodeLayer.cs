@@ -45,8 +45,8 @@ namespace Cyrerio.View
         }
 
         /// <summary>
-        /// The type is parsed from its string form. The current Data is then rendered again with
-        /// the new format.
+        /// The type is parsed from its string form. The current Data, cut to MaxLength, is then
+        /// rendered again with the new format.
         /// </summary>
         private static void OnTypePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -54,7 +54,7 @@ namespace Cyrerio.View
             {
                 case BaseBarcodeLayerView<TWriterType> layer when Enum.TryParse(Convert.ToString(e.NewValue), out BarcodeType type):
                     layer.Writer.SetFormat(type);
-                    layer.OnDataChanged(layer.Data);
+                    layer.OnDataChanged(layer.Data.Length > layer.MaxLength ? layer.Data.Substring(0, layer.MaxLength) : layer.Data);
                     break;
             }
         }
@@ -121,7 +121,8 @@ namespace Cyrerio.View
         {
             OnInitialized();
             Writer.SetFormat(Type);
-            OnDataChanged(Data);
+            OnDataChanged(Data.Length > MaxLength ? Data.Substring(0, MaxLength) : Data);
+            base.OnInitialized(e);
         }
 
         protected abstract void OnInitialized();

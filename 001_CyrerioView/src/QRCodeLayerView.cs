@@ -23,7 +23,8 @@ namespace Cyrerio.View
         }
 
         /// <summary>
-        /// The writer encodes with the new level, and the current Data is drawn again.
+        /// The writer encodes with the new level, and the current Data, cut to MaxLength, is drawn
+        /// again.
         /// </summary>
         private static void OnECCLevelPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -31,7 +32,7 @@ namespace Cyrerio.View
             {
                 case QRCodeLayerView layer:
                     ((BarcodeWriter)layer.Writer).Options.Hints[EncodeHintType.ERROR_CORRECTION] = e.NewValue;
-                    layer.OnDataChanged(layer.Data);
+                    layer.OnDataChanged(layer.Data.Length > layer.MaxLength ? layer.Data.Substring(0, layer.MaxLength) : layer.Data);
                     break;
             }
         }
