@@ -104,7 +104,6 @@ namespace Cyrerio.View
             // do not keep forcing arrange passes.
             IsVisibleChanged += OnIsVisibleChanged;
 
-            OnRegisterTransformChangedEvent(transform);
             // The adorned element and the adorner share one transform object, so moving through
             // the adorner moves the element.
             adornedElement.RenderTransform = transform.Transform;

@@ -31,6 +31,7 @@ namespace Cyrerio.View
             _originalBitmap = Image.Source.Clone() as WriteableBitmap;
 
             IsVisibleChanged += OnIsVisibleChanged;
+            base.OnInitialized(e);
         }
 
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)

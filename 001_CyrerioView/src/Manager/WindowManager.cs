@@ -95,9 +95,8 @@ namespace Cyrerio.View.Manager
 
         private void SetWindow(object windowViewModel)
         {
-            // Matches windows by comparing the view model's hash code with each DataContext's hash
-            // code. Two distinct objects with equal hash codes can match the wrong window.
-            var window = Application.Current.Windows.Cast<Window>().Where(item => item.DataContext != null && item.DataContext.GetHashCode() == windowViewModel.GetHashCode()).FirstOrDefault();
+            // Matches the window whose DataContext equals the view model.
+            var window = Application.Current.Windows.Cast<Window>().Where(item => item.DataContext != null && item.DataContext.Equals(windowViewModel)).FirstOrDefault();
             if (window is null)
             {
                 // No window carries this view model yet. Windows that have not finished
@@ -132,7 +131,8 @@ namespace Cyrerio.View.Manager
             // The window type name is the view model name minus "ViewModel", in the App namespace.
             // A missing type or a non-Window type yields null.
             var windowViewModelTypeName = windowViewModel.GetType().Name.Replace("ViewModel", string.Empty);
-            var window = Activator.CreateInstance(Type.GetType($"{typeof(App).Namespace}.{windowViewModelTypeName}")) as Window;
+            var windowType = Type.GetType($"{typeof(App).Namespace}.{windowViewModelTypeName}");
+            var window = windowType == null ? null : Activator.CreateInstance(windowType) as Window;
             if (window != null)
             {
                 window.DataContext = windowViewModel;
