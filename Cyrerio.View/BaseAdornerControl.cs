@@ -1,6 +1,5 @@
 using Cyrerio.UiModule.Extension;
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -71,7 +70,7 @@ namespace Cyrerio.View
         {
             // The lock icon image stays enabled-tracked like the handles, but its visibility is
             // set in OnArrange, not here.
-            foreach (UIElement visual in _visualCollection.Cast<UIElement>())
+            foreach (UIElement visual in _visualCollection)
             {
                 var image = visual as Image;
                 if (image != null)
@@ -202,7 +201,7 @@ namespace Cyrerio.View
 
         protected virtual void OnArrange()
         {
-            foreach (Visual visual in _visualCollection.Cast<Visual>())
+            foreach (Visual visual in _visualCollection)
             {
                 var adornerThumb = visual as BaseThumb;
                 if (adornerThumb != null)

@@ -60,9 +60,7 @@ namespace Cyrerio.View.Helper
 
         public async Task<byte[]> CreateAsync()
         {
-            var bytes = await IoCProvider.GetSingleton<IDispatherService>().RunAsync(Create);
-
-            return bytes;
+            return await IoCProvider.GetSingleton<IDispatherService>().RunAsync(Create);
         }
 
         private FrameworkElement CreateView(Type viewType)
