@@ -319,11 +319,11 @@ namespace Cyrerio.View
         private double GetBarcodeMinSize()
         {
             var basicSize = 288;
-            var pureGrow = basicSize * 0.1;
+            var growPerCharacter = basicSize * 0.1;
 
             if (Data.Length > 10)
             {
-                return basicSize + (Data.Length - 10) * pureGrow;
+                return basicSize + (Data.Length - 10) * growPerCharacter;
             }
 
             return basicSize;

@@ -97,12 +97,12 @@ namespace Cyrerio.View
 
         protected abstract void OnDataChanged(string data);
 
-        protected void AddChild(UIElement uIElement, int row = 0, int column = 0)
+        protected void AddChild(UIElement element, int row = 0, int column = 0)
         {
-            SetRow(uIElement, row);
-            SetColumn(uIElement, column);
+            SetRow(element, row);
+            SetColumn(element, column);
 
-            Children.Add(uIElement);
+            Children.Add(element);
         }
 
         /// <summary>

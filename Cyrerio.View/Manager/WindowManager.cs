@@ -110,8 +110,8 @@ namespace Cyrerio.View.Manager
 
         private void CheckWindow()
         {
-            var enumerable = Application.Current.Windows.Cast<Window>().Where(window => !window.IsInitialized);
-            foreach (var window in enumerable)
+            var uninitializedWindows = Application.Current.Windows.Cast<Window>().Where(window => !window.IsInitialized);
+            foreach (var window in uninitializedWindows)
             {
                 window.Initialized += OnInitialized;
             }
